@@ -67,9 +67,9 @@ namespace QuariTra
                     AeccPointGroup eccGroup = (AeccPointGroup)aeccDb.ObjectIdToObject(WelneNix.AeccDatabaseServices.HandleToObjectId(point_group_handle));
                     if (eccGroup != null)
                     {
-                        // This array is ordered n, e, h, unlike AeccPointIE.Create, which passes
-                        // e, n, h.
-                        double[] pkPoints = { n, e, h };
+                        // Civil 3D takes X, Y, Z, so east comes first and north second, as in
+                        // AeccPointIE.Create.
+                        double[] pkPoints = { e, n, h };
                         // Add the point to the drawing database
                         AeccPoint point = aeccDb.Points.Add(pkPoints);
 

@@ -1,0 +1,60 @@
+using System;
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
+using PellaNex;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>
+    /// Runs a job as the survey software does: initialize, open a session, lock the drawing and
+    /// open a transaction; Dispose commits and closes them. Read reads the result back from the
+    /// drawing by the handle the job returned.
+    /// </summary>
+    public sealed class Drawing : IDisposable
+    {
+        public readonly ISelvatroToCivil3DAPI Api = new CSelvatroToCivil3DAPIImpl();
+        public readonly int Session;
+        private Transaction reader;
+
+        public Drawing()
+        {
+            Assert.True(Api.Application_Initialize(true));
+            Session = Api.Session_Open();
+            Api.Session_OpenDocumentLock(Session);
+            Api.Session_OpenTransaction(Session);
+        }
+
+        public static Database Database
+        {
+            get { return Application.DocumentManager.MdiActiveDocument.Database; }
+        }
+
+        public T Read<T>(string handle) where T : DBObject
+        {
+            return Read<T>(Database.GetObjectId(false, new Handle(Convert.ToInt64(handle, 16)), 0));
+        }
+
+        public T Read<T>(ObjectId id) where T : DBObject
+        {
+            if (reader == null)
+            {
+                reader = Database.TransactionManager.StartTransaction();
+            }
+            return (T)reader.GetObject(id, OpenMode.ForRead);
+        }
+
+        public void Dispose()
+        {
+            if (reader != null)
+            {
+                reader.Commit();
+            }
+            Api.Session_CloseTransaction(Session);
+            Api.Session_CloseDocumentLock(Session);
+            Api.Session_Close(Session);
+        }
+    }
+}
