@@ -1,6 +1,7 @@
 // Stand-in for the Civil 3D COM interop (Autodesk.AECC.Interop.Land, .UiLand). Each drawing of the
-// stand-in keeps its COGO points, point groups, surfaces and styles here, under integer object ids;
-// a point group counts the points whose numbers its query names. Nothing is triangulated or drawn.
+// stand-in keeps its COGO points, point groups, surfaces, styles, alignments and corridors here,
+// under integer object ids; a point group counts the points whose numbers its query names.
+// Nothing is triangulated or drawn.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -31,12 +32,16 @@ namespace Autodesk.AECC.Interop.Land
             PointGroups = new AeccEntities<AeccPointGroup>(this);
             Surfaces = new AeccSurfaces(this);
             SurfaceStyles = new AeccEntities<AeccSurfaceStyle>(this);
+            Alignments = new AeccEntities<AeccAlignment>(this);
+            Corridors = new AeccEntities<AeccCorridor>(this);
         }
 
         public AeccPoints Points { get; private set; }
         internal AeccEntities<AeccPointGroup> PointGroups { get; private set; }
         internal AeccSurfaces Surfaces { get; private set; }
         internal AeccEntities<AeccSurfaceStyle> SurfaceStyles { get; private set; }
+        internal AeccEntities<AeccAlignment> Alignments { get; private set; }
+        internal AeccEntities<AeccCorridor> Corridors { get; private set; }
 
         public object ObjectIdToObject(int ObjectID)
         {
@@ -123,6 +128,16 @@ namespace Autodesk.AECC.Interop.Land
         public double Easting { get; internal set; }
         public double Northing { get; internal set; }
         public double Elevation { get; internal set; }
+        public AcadAcCmColor TrueColor { get; set; }
+        public string Linetype { get; set; }
+    }
+
+    public class AeccAlignment : AeccEntity
+    {
+    }
+
+    public class AeccCorridor : AeccEntity
+    {
     }
 
     public class AeccPointGroup : AeccEntity
@@ -275,6 +290,8 @@ namespace Autodesk.AECC.Interop.UiLand
         AeccSurfaces Surfaces { get; }
         AeccEntities<AeccSurfaceStyle> SurfaceStyles { get; }
         AeccEntities<AeccPointGroup> PointGroups { get; }
+        AeccEntities<AeccAlignment> Alignments { get; }
+        AeccEntities<AeccCorridor> Corridors { get; }
     }
 
     public class AeccDocument : AcadDocument, IAeccDocument
@@ -288,5 +305,7 @@ namespace Autodesk.AECC.Interop.UiLand
         public AeccSurfaces Surfaces { get { return Civil.Surfaces; } }
         public AeccEntities<AeccSurfaceStyle> SurfaceStyles { get { return Civil.SurfaceStyles; } }
         public AeccEntities<AeccPointGroup> PointGroups { get { return Civil.PointGroups; } }
+        public AeccEntities<AeccAlignment> Alignments { get { return Civil.Alignments; } }
+        public AeccEntities<AeccCorridor> Corridors { get { return Civil.Corridors; } }
     }
 }

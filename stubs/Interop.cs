@@ -168,4 +168,26 @@ namespace Autodesk.AutoCAD.Interop.Common
         public string Name { get; internal set; }
     }
 
+    public interface AcadAcCmColor
+    {
+        int Red { get; }
+        int Green { get; }
+        int Blue { get; }
+
+        void SetRGB(int Red, int Green, int Blue);
+    }
+
+    public class AcadAcCmColorClass : AcadAcCmColor
+    {
+        public int Red { get; private set; }
+        public int Green { get; private set; }
+        public int Blue { get; private set; }
+
+        public void SetRGB(int Red, int Green, int Blue)
+        {
+            this.Red = Red;
+            this.Green = Green;
+            this.Blue = Blue;
+        }
+    }
 }

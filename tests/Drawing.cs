@@ -1,4 +1,5 @@
 using System;
+using Autodesk.AECC.Interop.Land;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using PellaNex;
@@ -35,6 +36,12 @@ namespace Tests
         public T Read<T>(string handle) where T : DBObject
         {
             return Read<T>(Database.GetObjectId(false, new Handle(Convert.ToInt64(handle, 16)), 0));
+        }
+
+        /// <summary>Reads a Civil 3D object by the decimal id that a job returned.</summary>
+        public static T Civil<T>(string id) where T : class
+        {
+            return ((IAeccDatabase)Database.AcadDatabase).ObjectIdToObject(int.Parse(id)) as T;
         }
 
         public T Read<T>(ObjectId id) where T : DBObject

@@ -672,7 +672,25 @@ namespace PellaNex
                                               string name,
                                               string layer_name)
         {
-            string handleHAlignment = string.Empty;            
+            string handleHAlignment = string.Empty;
+            try
+            {
+                Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
+                if (ocadApp != null)
+                {
+                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    if (obj != null)
+                    {
+                        ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
+                        handleHAlignment = myPlugin.Alignment_Create(hSession, name, layer_name);
+                    }
+                }
+            }
+            catch (Exception exc)
+            {
+                string errSub = "Alignment_Create failed: " + exc.Message + "; name = " + name + "; layer_name = " + layer_name;
+                Trace.WriteLine(errSub);
+            }
             return handleHAlignment;
         }
 
@@ -681,6 +699,24 @@ namespace PellaNex
                                  string layer_name)
         {
             string handleId = string.Empty;
+            try
+            {
+                Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
+                if (ocadApp != null)
+                {
+                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    if (obj != null)
+                    {
+                        ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
+                        handleId = myPlugin.Corridor_Create(hSession, name, layer_name);
+                    }
+                }
+            }
+            catch (Exception exc)
+            {
+                string errSub = "Corridor_Create failed: " + exc.Message + "; name = " + name + "; layer_name = " + layer_name;
+                Trace.WriteLine(errSub);
+            }
             return handleId;
         }
 

@@ -26,7 +26,21 @@ namespace AlnoTro
             point.Name = name;
             
             // Add possibly new layer and add created point into it
+            AddLayer(oSampleDoc, layer_name);
 
+            // The layer must exist before it is assigned, which is why AddLayer comes first.
+            point.Layer = layer_name;
+
+            // Returns the COM ObjectID as a decimal string, which
+            // AeccDatabaseServices.HandleToObjectId reads back.
+            return AeccDatabaseServices.ObjectIdToHandle(point.ObjectID);
+        }
+
+        /// <summary>
+        /// Adds layer_name to the document's layers unless it is there already.
+        /// </summary>
+        internal static void AddLayer(IAeccDocument oSampleDoc, string layer_name)
+        {
             Autodesk.AutoCAD.Interop.Common.AcadLayers layers = oSampleDoc.Layers;
             bool bExist = false;
 
@@ -43,14 +57,6 @@ namespace AlnoTro
             {
                 layers.Add(layer_name);
             }
-
-            // The layer must exist before it is assigned, which is why the check above comes
-            // first.
-            point.Layer = layer_name;
-
-            // Returns the COM ObjectID as a decimal string, which
-            // AeccDatabaseServices.HandleToObjectId reads back.
-            return AeccDatabaseServices.ObjectIdToHandle(point.ObjectID);
         }
 
         public static string Create(int hSession, string name, string layer_name, double n, double e, double h, int color, int style)
@@ -64,20 +70,49 @@ namespace AlnoTro
             Autodesk.AECC.Interop.Land.AeccPoint point = aeccPoints.Add(new double[] { e, n, h });
             point.Name = name;
 
-            return AeccDatabaseServices.ObjectIdToHandle(point.ObjectID);
+            string id = AeccDatabaseServices.ObjectIdToHandle(point.ObjectID);
+            SetColor(hSession, id, color);
+            SetStyle(hSession, id, style);
+            return id;
         }
 
+        /// <summary>
+        /// color is a Win32 colour, converted as Polyline.SetColor converts it for curves.
+        /// </summary>
         public static void SetColor(int hSession, string id, int color)
         {
-            return;
+            Autodesk.AECC.Interop.Land.AeccPoint point = GetPoint(hSession, id);
+
+            System.Drawing.Color system_color = Conversions.ConvertFromWin32Color(color);
+            AcadAcCmColor true_color = new AcadAcCmColorClass();
+            true_color.SetRGB(system_color.R, system_color.G, system_color.B);
+            point.TrueColor = true_color;
         }
 
+        /// <summary>
+        /// The style code picks the linetype as in Polyline.SetStyle: a missing record is made in
+        /// the session's transaction, and style 0 leaves the linetype as it is.
+        /// </summary>
         public static void SetStyle(int hSession, string id, int style)
         {
-            return;
+            SelvaRel.Civil3DSession session = SelvaRel.Civil3DSessions.GetSession(hSession);
+            Database db = session.CurrentDatabase;
+            Autodesk.AECC.Interop.Land.AeccPoint point = GetPoint(hSession, id);
+
+            LinetypeTable lineTypeTable = (LinetypeTable)db.TransactionManager.GetObject(db.LinetypeTableId, OpenMode.ForWrite, false);
+            string lineTypeStr = Polyline.LineTypeToString(style);
+            if (lineTypeTable.Has(lineTypeStr) || !Polyline.CreateStandardLineStyle(style, lineTypeTable, session.CurrentTransaction).IsNull)
+            {
+                point.Linetype = lineTypeStr;
+            }
         }
 
         public static string GetPointNumberAsString(int hSession, string point_id)
+        {
+            return GetPoint(hSession, point_id).Number.ToString();
+        }
+
+        private static Autodesk.AECC.Interop.Land.AeccPoint GetPoint(int hSession, string point_id)
         {
             SelvaRel.Civil3DSession session = SelvaRel.Civil3DSessions.GetSession(hSession);
 
@@ -88,7 +123,11 @@ namespace AlnoTro
             // point_id is the decimal ID returned by Create. Any other text becomes 0.
             int objId = AeccDatabaseServices.HandleToObjectId(point_id);
             Autodesk.AECC.Interop.Land.AeccPoint point = (Autodesk.AECC.Interop.Land.AeccPoint)oSampleDB.ObjectIdToObject(objId);
-            return point.Number.ToString();
+            if (point == null)
+            {
+                throw new System.ArgumentException("No COGO point has the id " + point_id);
+            }
+            return point;
         }
     }
 }

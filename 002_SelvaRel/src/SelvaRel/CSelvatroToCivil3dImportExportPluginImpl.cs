@@ -300,6 +300,38 @@ namespace SelvaRel
             return handle;
         }
 
+        public string Alignment_Create(int hSession, string name, string layer_name)
+        {
+            string handle = string.Empty;
+
+            try
+            {
+                handle = AlnoTro.Alignment.Create(hSession, name, layer_name);
+            }
+            catch (System.Exception exc)
+            {
+                AlnoTro.Utility.TraceExceptionMessage(exc);
+            }
+
+            return handle;
+        }
+
+        public string Corridor_Create(int hSession, string name, string layer_name)
+        {
+            string handle = string.Empty;
+
+            try
+            {
+                handle = AlnoTro.Corridor.Create(hSession, name, layer_name);
+            }
+            catch (System.Exception exc)
+            {
+                AlnoTro.Utility.TraceExceptionMessage(exc);
+            }
+
+            return handle;
+        }
+
         public string TopsurvPointBlock_Create(int hSession, string name, string layer_name, double n, double e, double h)
         {
             string handle = string.Empty;

@@ -57,6 +57,10 @@ namespace SelvaRel
     /// </summary>
     string PolyFaceMesh_AddTriangle(int hSession, string mesh_id, short v0, short v1, short v2, short v3);
 
+    string Alignment_Create(int hSession, string name, string layer_name);
+
+    string Corridor_Create(int hSession, string name, string layer_name);
+
     string TopsurvPointBlock_Create(int hSession, string name, string layer_name, double n, double e, double h);
 
     string CarlsonPointBlock_Create(int hSession, string name, string layer_name, double n, double e, double h,
