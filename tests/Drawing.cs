@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Autodesk.AECC.Interop.Land;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -38,10 +40,26 @@ namespace Tests
             return Read<T>(Database.GetObjectId(false, new Handle(Convert.ToInt64(handle, 16)), 0));
         }
 
+        public static int[] Rgb(Autodesk.AutoCAD.Colors.Color color)
+        {
+            return new int[] { color.Red, color.Green, color.Blue };
+        }
+
         /// <summary>Reads a Civil 3D object by the decimal id that a job returned.</summary>
         public static T Civil<T>(string id) where T : class
         {
             return ((IAeccDatabase)Database.AcadDatabase).ObjectIdToObject(int.Parse(id)) as T;
+        }
+
+        /// <summary>The entities of model space, or of the block that a record id names.</summary>
+        public List<Entity> Entities(ObjectId block)
+        {
+            return Read<BlockTableRecord>(block).Cast<ObjectId>().Select(id => Read<Entity>(id)).ToList();
+        }
+
+        public List<Entity> ModelSpace()
+        {
+            return Entities(Read<BlockTable>(Database.BlockTableId)[BlockTableRecord.ModelSpace]);
         }
 
         public T Read<T>(ObjectId id) where T : DBObject
