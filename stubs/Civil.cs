@@ -77,8 +77,6 @@ namespace Autodesk.AECC.Interop.Land
 
         public int Count { get { return items.Count; } }
 
-        public T this[int index] { get { return items[index]; } }
-
         /// <summary>Throws for a name that the collection does not hold.</summary>
         public T this[string name]
         {

@@ -85,13 +85,16 @@ namespace Tests
         {
             using (Drawing drawing = new Drawing())
             {
+                Autodesk.AutoCAD.EditorInput.Editor editor = Application.DocumentManager.MdiActiveDocument.Editor;
                 int screen = Application.UpdateScreenCount;
-                int regen = Application.DocumentManager.MdiActiveDocument.Editor.RegenCount;
+                int editorScreen = editor.UpdateScreenCount;
+                int regen = editor.RegenCount;
 
                 drawing.Api.Utility_Regen(drawing.Session);
 
                 Assert.Equal(screen + 1, Application.UpdateScreenCount);
-                Assert.Equal(regen + 1, Application.DocumentManager.MdiActiveDocument.Editor.RegenCount);
+                Assert.Equal(editorScreen + 1, editor.UpdateScreenCount);
+                Assert.Equal(regen + 1, editor.RegenCount);
             }
         }
 
