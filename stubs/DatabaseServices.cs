@@ -10,9 +10,9 @@ using Autodesk.AutoCAD.Runtime;
 
 namespace Autodesk.AutoCAD.DatabaseServices
 {
-    public enum OpenMode { ForRead, ForWrite, ForNotify }
+    public enum OpenMode { ForRead, ForWrite }
 
-    public enum UnitsValue { Undefined = 0 }
+    public enum UnitsValue { }
 
     public enum LineWeight
     {

@@ -31,11 +31,13 @@ namespace Tests
         {
             using (Drawing drawing = new Drawing())
             {
-                string id = drawing.Api.AeccPoint_Create_2(drawing.Session, "1001", "COGO", 5000.0, 2000.0, 10.0, 0x0000FF, 1);
+                string id = drawing.Api.AeccPoint_Create_2(drawing.Session, "1001", "COGO7", 5000.0, 2000.0, 10.0, 0x0000FF, 1);
 
                 AeccPoint point = Drawing.Civil<AeccPoint>(id);
                 Assert.Equal(new[] { 255, 0, 0 }, new[] { point.TrueColor.Red, point.TrueColor.Green, point.TrueColor.Blue });
                 Assert.Equal("SELVATRO_DASHED", point.Linetype);
+                Assert.Equal("COGO7", point.Layer);
+                Assert.True(drawing.Read<LayerTable>(Drawing.Database.LayerTableId).Has("COGO7"));
             }
         }
 

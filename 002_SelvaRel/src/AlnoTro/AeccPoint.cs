@@ -70,6 +70,9 @@ namespace AlnoTro
             Autodesk.AECC.Interop.Land.AeccPoint point = aeccPoints.Add(new double[] { e, n, h });
             point.Name = name;
 
+            AddLayer(oSampleDoc, layer_name);
+            point.Layer = layer_name;
+
             string id = AeccDatabaseServices.ObjectIdToHandle(point.ObjectID);
             SetColor(hSession, id, color);
             SetStyle(hSession, id, style);
