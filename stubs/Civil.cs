@@ -285,6 +285,7 @@ namespace Autodesk.AECC.Interop.UiLand
     {
         AeccPoints Points { get; }
         AcadLayers Layers { get; }
+        AcadLineTypes Linetypes { get; }
         AeccSurfaces Surfaces { get; }
         AeccEntities<AeccSurfaceStyle> SurfaceStyles { get; }
         AeccEntities<AeccPointGroup> PointGroups { get; }
@@ -300,6 +301,7 @@ namespace Autodesk.AECC.Interop.UiLand
 
         public AeccPoints Points { get { return Civil.Points; } }
         public AcadLayers Layers { get { return new AcadLayers(DrawingDatabase); } }
+        public AcadLineTypes Linetypes { get { return new AcadLineTypes(DrawingDatabase); } }
         public AeccSurfaces Surfaces { get { return Civil.Surfaces; } }
         public AeccEntities<AeccSurfaceStyle> SurfaceStyles { get { return Civil.SurfaceStyles; } }
         public AeccEntities<AeccPointGroup> PointGroups { get { return Civil.PointGroups; } }

@@ -287,11 +287,26 @@ namespace Autodesk.AutoCAD.DatabaseServices
             SetDatabaseDefaults();
         }
 
-        public string Layer { get; set; }
+        private string layer;
+
+        /// <summary>As in the host, a layer named here must already be in the drawing.</summary>
+        public string Layer
+        {
+            get { return layer; }
+            set
+            {
+                Database db = Database ?? HostApplicationServices.WorkingDatabase;
+                if (!db.Table(db.LayerTableId).Has(value))
+                {
+                    throw new Autodesk.AutoCAD.Runtime.Exception(ErrorStatus.KeyNotFound);
+                }
+                layer = value;
+            }
+        }
 
         public ObjectId LayerId
         {
-            set { Layer = value.IsNull ? "0" : ((SymbolTableRecord)value.Object).Name; }
+            set { layer = value.IsNull ? "0" : ((SymbolTableRecord)value.Object).Name; }
         }
 
         public Autodesk.AutoCAD.Colors.Color Color { get; set; }
@@ -307,7 +322,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public void SetDatabaseDefaults()
         {
-            Layer = "0";
+            layer = "0";
             Color = Autodesk.AutoCAD.Colors.Color.FromColorIndex(Autodesk.AutoCAD.Colors.ColorMethod.ByLayer, 256);
             Linetype = "ByLayer";
             LineWeight = LineWeight.ByLayer;

@@ -168,6 +168,27 @@ namespace Autodesk.AutoCAD.Interop.Common
         public string Name { get; internal set; }
     }
 
+    /// <summary>The COM view of the drawing's own linetype table.</summary>
+    public class AcadLineTypes : IEnumerable
+    {
+        private readonly Database db;
+
+        internal AcadLineTypes(Database db) { this.db = db; }
+
+        public IEnumerator GetEnumerator()
+        {
+            foreach (ObjectId id in db.Table(db.LinetypeTableId).Records)
+            {
+                yield return new AcadLineType { Name = ((LinetypeTableRecord)id.Object).Name };
+            }
+        }
+    }
+
+    public class AcadLineType
+    {
+        public string Name { get; internal set; }
+    }
+
     public interface AcadAcCmColor
     {
         int Red { get; }

@@ -98,15 +98,16 @@ namespace Tests
             using (Drawing drawing = new Drawing())
             {
                 drawing.Api.GlobalSettings_SetTextSize(drawing.Session, 2.5);
-                BlockReference reference = drawing.Read<BlockReference>(drawing.Api.TopsurvPointBlock_Create(drawing.Session, "TS1000", "TOPSURV", 5000.0, 2000.0, 10.0));
+                BlockReference reference = drawing.Read<BlockReference>(drawing.Api.TopsurvPointBlock_Create(drawing.Session, "TS1000", "TS_POINTS", 5000.0, 2000.0, 10.0));
 
-                Assert.Equal("TOPSURV", reference.Layer);
+                Assert.Equal("TS_POINTS", reference.Layer);
                 Assert.Equal(2000.0, reference.Position.X);
                 Assert.Equal("TS1000", drawing.Read<BlockTableRecord>(reference.BlockTableRecord).Name);
                 var entities = drawing.Entities(reference.BlockTableRecord);
                 Assert.Equal(5000.0, entities.OfType<DBPoint>().Single().Position.Y);
                 MText label = entities.OfType<MText>().Single();
                 Assert.Equal("TS1000", label.Contents);
+                Assert.Equal("TS_POINTS", label.Layer);
                 Assert.Equal(new[] { 2000.5, 5003.0, 2.5 }, new[] { label.Location.X, label.Location.Y, label.TextHeight });
             }
         }
@@ -117,6 +118,9 @@ namespace Tests
             using (Drawing drawing = new Drawing())
             {
                 drawing.Api.CarlsonPointBlock_CreateDefinitions(drawing.Session);
+                string hFirst = drawing.Api.Utility_GetBlockIdFromBlockReference(drawing.Session,
+                    drawing.Api.CarlsonPointBlock_Create(drawing.Session, "C0", "CARLSON", 5000.0, 2000.0, 10.0, "10.00", "TREE"));
+                drawing.Api.CarlsonPointBlock_CreateDefinitions(drawing.Session);
                 string hReference = drawing.Api.CarlsonPointBlock_Create(drawing.Session, "C1", "CARLSON", 5000.0, 2000.0, 10.0, "10.00", "TREE");
                 string hBlock = drawing.Api.Utility_GetBlockIdFromBlockReference(drawing.Session, hReference);
                 string hDefinition = drawing.Api.Attributes_CreateAttributeDefinition(drawing.Session, hBlock, "NOTE:", "NOTE", "", 0.0, 0.0, 0.0, "pntattrs", 3, false);
@@ -124,7 +128,8 @@ namespace Tests
 
                 BlockReference reference = drawing.Read<BlockReference>(hReference);
                 Assert.Equal("CARLSON", reference.Layer);
-                Assert.Equal("Block", drawing.Read<BlockTableRecord>(hBlock).Name);
+                Assert.Equal("Block", drawing.Read<BlockTableRecord>(hFirst).Name);
+                Assert.NotEqual(hFirst, hBlock);
                 Assert.True(drawing.Read<AttributeDefinition>(hDefinition).Invisible);
                 var rows = reference.AttributeCollection.Cast<ObjectId>().Select(id => drawing.Read<AttributeReference>(id)).ToList();
                 Assert.Equal(new[] { "PT#", "ELEV2", "DESC2", "NOTE" }, rows.Select(row => row.Tag));
@@ -145,6 +150,12 @@ namespace Tests
             Assert.Equal(new[] { 2000.0, 5000.0 }, new[] { point.Easting, point.Northing });
             Assert.Equal("QUARITRA", point.Layer);
             Assert.Equal(point.Number.ToString(), AeccPointIE.GetPointNumberAsString(id));
+            using (Drawing drawing = new Drawing())
+            {
+                drawing.Api.Layer_Create_2(drawing.Session, "QUARITRA7", 0, 1, 1, 0, 0, 0);
+            }
+            AeccPoint styled = Drawing.Civil<AeccPoint>(AeccPointIE.Create("2001", "QUARITRA7", 5000.0, 2000.0, 10.0, 0x0000FF, 1));
+            Assert.Equal(new object[] { "QUARITRA7", 255, "SELVATRO_DASHED" }, new object[] { styled.Layer, styled.TrueColor.Red, styled.Linetype });
 
             string hGroup = PointGroupIE.Create("quaritra group");
             Assert.Equal(hGroup, PointGroupIE.Create("quaritra group"));

@@ -113,11 +113,11 @@ namespace Tests
             using (Drawing drawing = new Drawing())
             {
                 string hLine, hArc;
-                string hLineBlock = drawing.Api.TopsurvPolylineBlock_Create(drawing.Session, "TS_LINE", "TOPSURV", 5000.0, 2000.0, 10.0, 0x0000FF, 1, 2, false, out hLine);
+                string hLineBlock = drawing.Api.TopsurvPolylineBlock_Create(drawing.Session, "TS_LINE", "TS_LINES", 5000.0, 2000.0, 10.0, 0x0000FF, 1, 2, false, out hLine);
                 string hArcBlock = drawing.Api.TopsurvArcBlock_Create(drawing.Session, "TS_ARC", "TOPSURV", 5000.0, 2000.0, 10.0, 25.0, 0.5, 1.5, 0x0000FF, 4, 2, out hArc);
 
                 BlockReference lineBlock = drawing.Read<BlockReference>(hLineBlock);
-                Assert.Equal("TOPSURV", lineBlock.Layer);
+                Assert.Equal("TS_LINES", lineBlock.Layer);
                 Assert.Equal("TS_LINE", drawing.Read<BlockTableRecord>(lineBlock.BlockTableRecord).Name);
                 Polyline line = drawing.Read<Polyline>(hLine);
                 Assert.Contains(line, drawing.Entities(lineBlock.BlockTableRecord));

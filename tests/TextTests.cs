@@ -11,6 +11,7 @@ namespace Tests
         {
             using (Drawing drawing = new Drawing())
             {
+                drawing.Api.Layer_Create(drawing.Session, "NOTES");
                 MText text = drawing.Read<MText>(drawing.Api.Text_Write(drawing.Session, "NOTES", "hello", 5000.0, 2000.0, 10.0, 2));
 
                 Assert.Equal("hello", text.Contents);
@@ -41,6 +42,7 @@ namespace Tests
             using (Drawing drawing = new Drawing())
             {
                 drawing.Api.GlobalSettings_SetTextSize(drawing.Session, 2.5);
+                drawing.Api.Layer_Create(drawing.Session, "NOTES");
                 MText text = drawing.Read<MText>(drawing.Api.Text_Write(drawing.Session, "NOTES", "small", 5000.0, 2000.0, 10.0, 3));
                 string hBlock = drawing.Api.Utility_GetBlockIdFromBlockReference(drawing.Session,
                     drawing.Api.TopsurvPointBlock_Create(drawing.Session, "TEXTSIZE", "NOTES", 5000.0, 2000.0, 10.0));

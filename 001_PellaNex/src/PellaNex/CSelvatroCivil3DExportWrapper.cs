@@ -301,8 +301,8 @@ namespace PellaNex
         //</summary>
         public static void Polyline_SetColor(int hSession, string id, int color)
         {
-            // Any failure here, including a missing AutoCAD, ends with no trace entry. The caller
-            // sees nothing either, since the method returns void.
+            // A failure here is only traced. The caller sees nothing, since the method returns
+            // void.
             try
             {
                 Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
@@ -316,8 +316,10 @@ namespace PellaNex
                     }
                 }
             }
-            catch
+            catch (Exception exc)
             {
+                string errSub = "Polyline_SetColor failed: " + exc.Message + "; line_id = " + id;
+                Trace.WriteLine(errSub);
             }
         }
 
@@ -340,8 +342,10 @@ namespace PellaNex
 
                 }
             }
-            catch
+            catch (Exception exc)
             {
+                string errSub = "Polyline_SetStyle failed: " + exc.Message + "; line_id = " + id;
+                Trace.WriteLine(errSub);
             }
         }
 
@@ -361,8 +365,10 @@ namespace PellaNex
                     }
                 }
             }
-            catch
+            catch (Exception exc)
             {
+                string errSub = "Polyline_SetWidth failed: " + exc.Message + "; line_id = " + id;
+                Trace.WriteLine(errSub);
             }
         }
 
@@ -459,8 +465,10 @@ namespace PellaNex
                     }
                 }
             }
-            catch
+            catch (Exception exc)
             {
+                string errSub = "Layer_Create failed: " + exc.Message + "; name = " + name;
+                Trace.WriteLine(errSub);
             }
             return id;
         }
@@ -468,7 +476,7 @@ namespace PellaNex
         public static string Layer_Create(int hSession, string name, int color, int line_style, int line_width, int point_symbol, int area_fill_style, int area_transparency)
         {
             // All styling values are ints passed on unchanged. As with the overload above, a
-            // failure leaves no trace entry and only an empty id.
+            // failure leaves a trace entry and an empty id.
             string id = string.Empty;
             try
             {
@@ -484,8 +492,10 @@ namespace PellaNex
                     }
                 }
             }
-            catch
+            catch (Exception exc)
             {
+                string errSub = "Layer_Create failed: " + exc.Message + "; name = " + name;
+                Trace.WriteLine(errSub);
             }
             return id;
         }
@@ -510,8 +520,10 @@ namespace PellaNex
                     }
                 }
             }
-            catch
+            catch (Exception exc)
             {
+                string errSub = "InfoLayers_Create failed: " + exc.Message;
+                Trace.WriteLine(errSub);
             }
             return id;
         }

@@ -76,8 +76,8 @@ namespace QuariTra
         }
 
         /// <summary>
-        /// Same steps as the other overload but without the layer step, so the point keeps the
-        /// layer it was created on.
+        /// Same steps as the other overload, then the point takes the colour and, where the drawing
+        /// holds its linetype already, the style.
         /// </summary>
         public static string Create(
         string name,
@@ -112,6 +112,28 @@ namespace QuariTra
 
                 // Set the name of the COGO-Point
                 newCOGOpoint.Name = name;
+
+                // Put the point on the indicated layer. Add returns the layer when it exists
+                // already.
+                aeccDoc.Layers.Add(layer_name);
+                newCOGOpoint.Layer = layer_name;
+
+                // color is a Win32 colour, converted as AlnoTro.AeccPoint.SetColor converts it.
+                System.Drawing.Color system_color = WelneNix.Conversions.ConvertFromWin32Color(color);
+                AcadAcCmColor true_color = new AcadAcCmColorClass();
+                true_color.SetRGB(system_color.R, system_color.G, system_color.B);
+                newCOGOpoint.TrueColor = true_color;
+
+                // The COM view can't define a linetype's pattern, so a style whose linetype the
+                // drawing does not hold yet leaves the linetype as it is.
+                string lineTypeStr = AlnoTro.Polyline.LineTypeToString(style);
+                foreach (AcadLineType ltype in aeccDoc.Linetypes)
+                {
+                    if (ltype.Name == lineTypeStr)
+                    {
+                        newCOGOpoint.Linetype = lineTypeStr;
+                    }
+                }
 
                 return WelneNix.AeccDatabaseServices.ObjectIdToHandle(newCOGOpoint.ObjectID);
             }

@@ -323,7 +323,7 @@ namespace AlnoTro
           newLineType.SetDashLengthAt(3, -0.05);
           break;
         case 4:
-          newLineType.AsciiDescription = "DashDotted _ . _ . _ . _ . _ . _ . _ . _ . _";
+          newLineType.AsciiDescription = "DashDotDotted _ . . _ . . _ . . _ . . _ . . _";
           // A 0.10 dash and three 0.05 gaps, with two dots between them, give 0.25.
           newLineType.PatternLength = 0.25;
           newLineType.NumDashes = 6;

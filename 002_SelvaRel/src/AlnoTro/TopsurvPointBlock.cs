@@ -48,6 +48,10 @@ namespace AlnoTro
 			// it. With TextSize 2 and FontDistance 0.5 it starts at (e+0.5, n+2.5).
 			PointText = new Point3d(e + global_settings.FontDistance, n + global_settings.TextSize + global_settings.FontDistance, h);
 
+			// Create Layer for the label and the block reference if it does not already exist,
+			// before the label is put on it by name
+			ObjectId layer_id = DatabaseServices.CreateOrReturnLayer(layer_name, db, tr);
+
 			MText acMText = new MText();
 			acMText.SetDatabaseDefaults();
 			acMText.Location = PointText;
@@ -65,8 +69,6 @@ namespace AlnoTro
 			bltRec.AppendEntity(acBlkRef);
 			tr.AddNewlyCreatedDBObject(acBlkRef, true);
 
-			// Create Layer for the block reference if it does not already exist 
-			ObjectId layer_id = DatabaseServices.CreateOrReturnLayer(layer_name, db, tr);
 			// Assign layer to the block reference
 			acBlkRef.LayerId = layer_id;
 

@@ -114,6 +114,10 @@ namespace AlnoTro
              ObjectId hpolyline = btr.AppendEntity(line);
              trans.AddNewlyCreatedDBObject(line, true);
 
+             // Create the layer for the label and the block reference if it does not already exist
+             //
+             ObjectId         id = DatabaseServices.CreateOrReturnLayer(layer_name, db, trans);
+
              // Add the Description (label) to the block
              //
              Point3d pnt = new Point3d(e + gs.FontDistance, (n + gs.TextSize + gs.FontDistance), h);
@@ -139,7 +143,6 @@ namespace AlnoTro
 
              // Set the layer for the block reference
              //
-             ObjectId         id = DatabaseServices.CreateOrReturnLayer(layer_name, db, trans);
              blkRef.LayerId = id;
 
              // A non-negative value is a Win32 colour. Any negative value falls back to ByLayer,
@@ -431,7 +434,14 @@ namespace AlnoTro
 
             BlockTable btab = (BlockTable)trans.GetObject(db.BlockTableId, OpenMode.ForWrite);
             BlockTableRecord btr = new BlockTableRecord();
-            btr.Name = "Block";
+            // A drawing that holds a "Block" already, from an earlier call or of its own, gets the
+            // next free name: "Block1", "Block2" and so on.
+            string block_name = "Block";
+            for (int i = 1; btab.Has(block_name); i++)
+            {
+                block_name = "Block" + i;
+            }
+            btr.Name = block_name;
             btr.Origin = point;
             
             ObjectId btr_id = btab.Add(btr);
