@@ -51,10 +51,9 @@ namespace PellaNex
                 // exceptions are logged.
                 if (ocadApp != null)
                 {
-                    // GetInterfaceObject is reached through IAcadApplication and loads the ProgID
-                    // into the AutoCAD process, so the plugin code runs there and not in this
-                    // process.
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    // GetInterfaceObject loads the ProgID into the AutoCAD process, so the plugin
+                    // code runs there and not in this process.
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         // If the object does not implement the interface, this cast throws
@@ -89,7 +88,7 @@ namespace PellaNex
                 Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
                 if (ocadApp != null)
                 {
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -116,7 +115,7 @@ namespace PellaNex
                 Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
                 if (ocadApp != null)
                 {
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                         {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -138,7 +137,7 @@ namespace PellaNex
                 Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
                 if (ocadApp != null)
                 {
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -165,7 +164,7 @@ namespace PellaNex
                 Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
                 if (ocadApp != null)
                 {
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -196,7 +195,7 @@ namespace PellaNex
                 Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
                 if (ocadApp != null)
                 {
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -220,7 +219,7 @@ namespace PellaNex
                 Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
                 if (ocadApp != null)
                 {
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -249,7 +248,7 @@ namespace PellaNex
                 Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
                 if (ocadApp != null)
                 {
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -277,7 +276,7 @@ namespace PellaNex
                 Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
                 if (ocadApp != null)
                 {
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -308,7 +307,7 @@ namespace PellaNex
                 Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
                 if (ocadApp != null)
                 {
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -333,7 +332,7 @@ namespace PellaNex
                     // Brings the AutoCAD window into view before the call. Not every method does
                     // this, so whether a call shows the window depends on which method is used.
                     ocadApp.Visible = true;
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -357,7 +356,7 @@ namespace PellaNex
                 if (ocadApp != null)
                 {
                     ocadApp.Visible = true;
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -391,7 +390,7 @@ namespace PellaNex
                 Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
                 if (ocadApp != null)
                 {
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -425,7 +424,7 @@ namespace PellaNex
                 Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
                 if (ocadApp != null)
                 {
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -457,7 +456,7 @@ namespace PellaNex
                     // Showing the window here means the first layer created makes AutoCAD visible
                     // if it was hidden.
                     ocadApp.Visible = true;
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -484,7 +483,7 @@ namespace PellaNex
                 if (ocadApp != null)
                 {
                     ocadApp.Visible = true;
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -512,7 +511,7 @@ namespace PellaNex
                 if (ocadApp != null)
                 {
                     ocadApp.Visible = true;
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -541,7 +540,7 @@ namespace PellaNex
                 if (ocadApp != null)
                 {
                     ocadApp.Visible = true;
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -569,7 +568,7 @@ namespace PellaNex
                 if (ocadApp != null)
                 {
                     ocadApp.Visible = true;
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -600,7 +599,7 @@ namespace PellaNex
                 if (ocadApp != null)
                 {
                     ocadApp.Visible = true;
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -631,7 +630,7 @@ namespace PellaNex
                 {
                     ocadApp.Visible = true;
 
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -664,7 +663,7 @@ namespace PellaNex
                 if (ocadApp != null)
                 {
                     ocadApp.Visible = true;
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                         {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -690,7 +689,7 @@ namespace PellaNex
                 Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
                 if (ocadApp != null)
                 {
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -716,7 +715,7 @@ namespace PellaNex
                 Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
                 if (ocadApp != null)
                 {
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -750,7 +749,7 @@ namespace PellaNex
                 Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
                 if (ocadApp != null)
                 {
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -782,7 +781,7 @@ namespace PellaNex
                 Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
                 if (ocadApp != null)
                 {
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -809,7 +808,7 @@ namespace PellaNex
                 Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
                 if (ocadApp != null)
                 {
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -841,7 +840,7 @@ namespace PellaNex
                 Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
                 if (ocadApp != null)
                 {
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -875,7 +874,7 @@ namespace PellaNex
                 Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
                 if (ocadApp != null)
                 {
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -916,7 +915,7 @@ namespace PellaNex
                 Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
                 if (ocadApp != null)
                 {
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -960,7 +959,7 @@ namespace PellaNex
                 Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
                 if (ocadApp != null)
                 {
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -1003,7 +1002,7 @@ namespace PellaNex
                 Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
                 if (ocadApp != null)
                 {
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -1030,7 +1029,7 @@ namespace PellaNex
                 Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
                 if (ocadApp != null)
                 {
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -1061,7 +1060,7 @@ namespace PellaNex
                 Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
                 if (ocadApp != null)
                 {
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -1088,7 +1087,7 @@ namespace PellaNex
                 Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
                 if (ocadApp != null)
                 {
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;
@@ -1117,7 +1116,7 @@ namespace PellaNex
                 Autodesk.AutoCAD.Interop.AcadApplication ocadApp = WelneNix.Services.GetOrCreateAcadInstance(true);
                 if (ocadApp != null)
                 {
-                    object obj = ((Autodesk.AutoCAD.Interop.IAcadApplication)ocadApp).GetInterfaceObject(ProgID);
+                    object obj = ocadApp.GetInterfaceObject(ProgID);
                     if (obj != null)
                     {
                         ISelvatroToCivil3DImportExportPlugin myPlugin = (ISelvatroToCivil3DImportExportPlugin)obj;

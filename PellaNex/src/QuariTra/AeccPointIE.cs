@@ -33,7 +33,7 @@ namespace QuariTra
             {
 
                 // Get the top level document object
-                IAeccDocument aeccDoc = (IAeccDocument)(object)aeccApp.ActiveDocument;
+                IAeccDocument aeccDoc = (IAeccDocument)aeccApp.ActiveDocument;
 
                 // Get the Points collection
                 AeccPoints aeccPts = aeccDoc.Points;
@@ -97,7 +97,7 @@ namespace QuariTra
             {
 
                 // Get the top level document object
-                IAeccDocument aeccDoc = (IAeccDocument)(object)aeccApp.ActiveDocument;
+                IAeccDocument aeccDoc = (IAeccDocument)aeccApp.ActiveDocument;
 
                 // Get the Points collection
                 AeccPoints aeccPts = aeccDoc.Points;
@@ -164,10 +164,9 @@ namespace QuariTra
             {
 
                 // Get the top level document object
-                IAeccDocument aeccDoc = (IAeccDocument)(object)aeccApp.ActiveDocument;
+                IAeccDocument aeccDoc = (IAeccDocument)aeccApp.ActiveDocument;
 
-                // The database is reached through the AutoCAD side of the same application object.
-                IAeccDatabase aeccDb = (IAeccDatabase)(object)((IAcadApplication)aeccApp).ActiveDocument.Database;
+                IAeccDatabase aeccDb = (IAeccDatabase)aeccApp.ActiveDocument.Database;
                 if (aeccDb != null)
                 {
                     // Select the Civil 3D COGO Point object

@@ -25,9 +25,9 @@ namespace QuariTra
             if (aeccApp != null)
             {
                 // Get the top level document object
-                IAeccDocument aeccDoc = (IAeccDocument)(object)aeccApp.ActiveDocument;
+                IAeccDocument aeccDoc = (IAeccDocument)aeccApp.ActiveDocument;
 
-                IAeccDatabase aeccDb = (IAeccDatabase)(object)((IAcadApplication)aeccApp).ActiveDocument.Database;
+                IAeccDatabase aeccDb = (IAeccDatabase)aeccApp.ActiveDocument.Database;
                 if (aeccDoc != null)
                 {
                     // Reuse an existing point group with this name
@@ -56,10 +56,10 @@ namespace QuariTra
             if (aeccApp != null)
             {
                 // Get the top level document object
-                IAeccDocument aeccDoc = (IAeccDocument)(object)aeccApp.ActiveDocument;
+                IAeccDocument aeccDoc = (IAeccDocument)aeccApp.ActiveDocument;
 
                 IAeccDatabase aeccDb =
-                    (IAeccDatabase)(object)((IAcadApplication)aeccApp).ActiveDocument.Database;
+                    (IAeccDatabase)aeccApp.ActiveDocument.Database;
                 if (aeccDb != null)
                 {
                     // This is a direct cast, so a handle of another object type throws instead of
