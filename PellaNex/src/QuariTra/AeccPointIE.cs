@@ -163,9 +163,6 @@ namespace QuariTra
             if (aeccApp != null)
             {
 
-                // Get the top level document object
-                IAeccDocument aeccDoc = (IAeccDocument)aeccApp.ActiveDocument;
-
                 IAeccDatabase aeccDb = (IAeccDatabase)aeccApp.ActiveDocument.Database;
                 if (aeccDb != null)
                 {

@@ -55,9 +55,6 @@ namespace QuariTra
             AeccApplication aeccApp = (AeccApplication)acadApp.GetInterfaceObject(WelneNix.Services.GetAeccApplicationString());
             if (aeccApp != null)
             {
-                // Get the top level document object
-                IAeccDocument aeccDoc = (IAeccDocument)aeccApp.ActiveDocument;
-
                 IAeccDatabase aeccDb =
                     (IAeccDatabase)aeccApp.ActiveDocument.Database;
                 if (aeccDb != null)

@@ -120,7 +120,6 @@ namespace AlnoTro
             SelvaRel.Civil3DSession session = SelvaRel.Civil3DSessions.GetSession(hSession);
 
             AeccApplication oSampleApplication = session.CurrentAeccApplication;
-            IAeccDocument oSampleDoc = (IAeccDocument)oSampleApplication.ActiveDocument;
             IAeccDatabase oSampleDB = (IAeccDatabase)oSampleApplication.ActiveDocument.Database;
 
             // point_id is the decimal ID returned by Create. Any other text becomes 0.

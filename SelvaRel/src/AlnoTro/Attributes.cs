@@ -15,7 +15,6 @@ namespace AlnoTro
 		{
 			SelvaRel.Civil3DSession session = SelvaRel.Civil3DSessions.GetSession(hSession);	
 			Database db = session.CurrentDatabase;
-			Autodesk.AutoCAD.ApplicationServices.Document doc = session.CurrentDocument;
 			Transaction tr = session.CurrentTransaction;
 			SelvaRel.GlobalSettings global_settings = session.CurrentGlobalSettings;
 			
@@ -90,11 +89,7 @@ namespace AlnoTro
 		{
 			SelvaRel.Civil3DSession session = SelvaRel.Civil3DSessions.GetSession(hSession);	
 			Database db = session.CurrentDatabase;
-			Autodesk.AutoCAD.ApplicationServices.Document doc = session.CurrentDocument;
 			Transaction tr = session.CurrentTransaction;
-
-			Point3d P;
-			P = new Point3d(n, e, h);
 
 			// Get the BlockReference object of the entity referenced by 'hBlockReference'
 			ObjectId bloid = DatabaseServices.HandleToObjectId(hBlockReference, db);

@@ -21,11 +21,7 @@ namespace AlnoTro
             SelvaRel.Civil3DSession session = SelvaRel.Civil3DSessions.GetSession(hSession);
 
             Database docAsDatabase = session.CurrentDatabase;
-            Document document = session.CurrentDocument;
             Transaction acTrans = session.CurrentTransaction;
-
-            AcadDatabase database = (AcadDatabase)docAsDatabase.AcadDatabase;
-            AcadModelSpace modelSpace = database.ModelSpace;
 
             Autodesk.AutoCAD.DatabaseServices.PolyFaceMesh pfm = new Autodesk.AutoCAD.DatabaseServices.PolyFaceMesh();
             // Runs before LayerId is set so that the requested layer replaces the default one.
@@ -49,7 +45,6 @@ namespace AlnoTro
             SelvaRel.Civil3DSession session = SelvaRel.Civil3DSessions.GetSession(hSession);
 
             Database docAsDatabase = session.CurrentDatabase;
-            Document document = session.CurrentDocument;
             Transaction acTrans = session.CurrentTransaction;
 
             // Opened for write, so the handle must name a mesh from this drawing. An unknown
@@ -72,7 +67,6 @@ namespace AlnoTro
             SelvaRel.Civil3DSession session = SelvaRel.Civil3DSessions.GetSession(hSession);
 
             Database docAsDatabase = session.CurrentDatabase;
-            Document document = session.CurrentDocument;
             Transaction acTrans = session.CurrentTransaction;
 
             ObjectId pfm_id = DatabaseServices.HandleToObjectId(mesh_id, docAsDatabase);

@@ -21,7 +21,6 @@ namespace AlnoTro
       // new objects persist only once that transaction is committed.
       Civil3DSession session = Civil3DSessions.GetSession(hSession);
       Database db = session.CurrentDatabase;
-      Document doc = session.CurrentDocument;
       Transaction tr = session.CurrentTransaction;
 
       // Open the Block table for read
@@ -64,7 +63,6 @@ namespace AlnoTro
     {
       Civil3DSession session = Civil3DSessions.GetSession(hSession);
       Database db = session.CurrentDatabase;
-      Document doc = session.CurrentDocument;
       Transaction tr = session.CurrentTransaction;
 
       // Open the Block table for read
@@ -158,7 +156,6 @@ namespace AlnoTro
     {
       Civil3DSession session = Civil3DSessions.GetSession(hSession);
       Database db = session.CurrentDatabase;
-      Document doc = session.CurrentDocument;
       Transaction tr = session.CurrentTransaction;
 
       ObjectId objId = DatabaseServices.HandleToObjectId(id, db);
@@ -201,7 +198,6 @@ namespace AlnoTro
     {
       Civil3DSession session = Civil3DSessions.GetSession(hSession);
       Database db = session.CurrentDatabase;
-      Document doc = session.CurrentDocument;
       Transaction tr = session.CurrentTransaction;
 
       ObjectId objId = DatabaseServices.HandleToObjectId(id, db);
@@ -222,7 +218,6 @@ namespace AlnoTro
     {
       Civil3DSession session = Civil3DSessions.GetSession(hSession);
       Database db = session.CurrentDatabase;
-      Document doc = session.CurrentDocument;
       Transaction tr = session.CurrentTransaction;
 
       ObjectId objId = DatabaseServices.HandleToObjectId(id, db);
@@ -255,7 +250,6 @@ namespace AlnoTro
     {
       Civil3DSession session = Civil3DSessions.GetSession(hSession);
       Database db = session.CurrentDatabase;
-      Document doc = session.CurrentDocument;
       Transaction tr = session.CurrentTransaction;
 
       ObjectId objId = DatabaseServices.HandleToObjectId(id, db);
@@ -365,7 +359,6 @@ namespace AlnoTro
     {
       Civil3DSession session = Civil3DSessions.GetSession(hSession);
       Database db = session.CurrentDatabase;
-      Document doc = session.CurrentDocument;
       Transaction tr = session.CurrentTransaction;
 
       ObjectId layerObjId = DatabaseServices.CreateOrReturnLayer(name, db, tr);
@@ -379,7 +372,6 @@ namespace AlnoTro
     {
       Civil3DSession session = Civil3DSessions.GetSession(hSession);
       Database db = session.CurrentDatabase;
-      Document doc = session.CurrentDocument;
       Transaction tr = session.CurrentTransaction;
 
       ObjectId layerObjId = DatabaseServices.CreateOrReturnLayer(name, db, tr);
@@ -426,7 +418,6 @@ namespace AlnoTro
     {
       Civil3DSession session = Civil3DSessions.GetSession(hSession);
       Database db = session.CurrentDatabase;
-      Document doc = session.CurrentDocument;
       Transaction tr = session.CurrentTransaction;
 
       // Open the Block table for read
@@ -461,7 +452,6 @@ namespace AlnoTro
     {
       Civil3DSession session = Civil3DSessions.GetSession(hSession);
       Database db = session.CurrentDatabase;
-      Document doc = session.CurrentDocument;
       Transaction tr = session.CurrentTransaction;
 
       // Open the Block table for read
@@ -551,15 +541,7 @@ namespace AlnoTro
     {
       Civil3DSession session = Civil3DSessions.GetSession(hSession);
       Database db = session.CurrentDatabase;
-      Document doc = session.CurrentDocument;
       Transaction tr = session.CurrentTransaction;
-      Autodesk.AutoCAD.Interop.Common.AcadDatabase dynDB = (Autodesk.AutoCAD.Interop.Common.AcadDatabase)db.AcadDatabase;
-      var ms = dynDB.ModelSpace;
-
-      double[] center = new double[3];
-      center[0] = e;
-      center[1] = n;
-      center[2] = h;
 
       Point3d midPt = new Point3d(e, n, h);
       // Open the Block table for write

@@ -19,12 +19,8 @@ namespace AlnoTro
 		{
 			SelvaRel.Civil3DSession session = SelvaRel.Civil3DSessions.GetSession(hSession);	
 			Database db = session.CurrentDatabase;
-			Autodesk.AutoCAD.ApplicationServices.Document doc = session.CurrentDocument;
 			Transaction tr = session.CurrentTransaction;
 			SelvaRel.GlobalSettings global_settings = session.CurrentGlobalSettings;
-
-			Autodesk.AutoCAD.Interop.Common.AcadDatabase acadDb = (Autodesk.AutoCAD.Interop.Common.AcadDatabase)db.AcadDatabase;
-			Autodesk.AutoCAD.Interop.Common.AcadModelSpace modelSpaceInt = acadDb.ModelSpace;
 
 			Point3d Point;
 			// Easting is X and northing is Y, so the arguments are taken in the order e, n.

@@ -30,11 +30,7 @@ namespace AlnoTro
              Civil3DSession cs = Civil3DSessions.GetSession(hSession);
 
              Database         db    = cs.CurrentDatabase;
-             Document        doc    = cs.CurrentDocument;
              Transaction     trans  = cs.CurrentTransaction;
-
-             AcadDatabase acaddb       = (AcadDatabase)db.AcadDatabase;
-             AcadModelSpace space  = acaddb.ModelSpace;
 
              // Easting is X and northing is Y, so the survey order n, e is swapped here.
              Point3d point = new Point3d(e, n, h);
@@ -87,12 +83,8 @@ namespace AlnoTro
              Civil3DSession cs = Civil3DSessions.GetSession(hSession);
 
              Database         db    = cs.CurrentDatabase;
-             Document        doc    = cs.CurrentDocument;
              Transaction     trans  = cs.CurrentTransaction;
              GlobalSettings gs = cs.CurrentGlobalSettings;
-
-             AcadDatabase acaddb       = (AcadDatabase)db.AcadDatabase;
-             AcadModelSpace space  = acaddb.ModelSpace;
 
              Point3d point = new Point3d(e, n, h);
 
@@ -201,7 +193,6 @@ namespace AlnoTro
             Civil3DSession         cs = Civil3DSessions.GetSession(hSession);
 
             Database               db = cs.CurrentDatabase;
-            Document              doc = cs.CurrentDocument;
             Transaction          trans = cs.CurrentTransaction;
             GlobalSettings            gs= cs.CurrentGlobalSettings;
 
@@ -254,11 +245,7 @@ namespace AlnoTro
             Civil3DSession cs = Civil3DSessions.GetSession(hSession);
 
             Database      db = cs.CurrentDatabase;
-            Document     doc = cs.CurrentDocument;
             Transaction  trans = cs.CurrentTransaction;
-
-            AcadDatabase    acaddb = (AcadDatabase)db.AcadDatabase;
-            AcadModelSpace space = acaddb.ModelSpace;
 
             Point3d p3d = new Point3d(e, n, h);
             DBPoint pt = new DBPoint(p3d);
@@ -377,12 +364,7 @@ namespace AlnoTro
              Civil3DSession cs = Civil3DSessions.GetSession(hSession);
 
              Database        db = cs.CurrentDatabase;
-             Document       doc = cs.CurrentDocument;
              Transaction    trans = cs.CurrentTransaction;
-
-             AcadDatabase        acaddb = (AcadDatabase)db.AcadDatabase;
-
-             Autodesk.AutoCAD.Interop.Common.AcadModelSpace ms = acaddb.ModelSpace;
 
              Point3d point = new Point3d(e, n, h);
              String block_definition = BlockDefinition;
@@ -421,12 +403,7 @@ namespace AlnoTro
         {
             Civil3DSession cs = Civil3DSessions.GetSession(hSession);
             Database db = cs.CurrentDatabase;
-            Document doc = cs.CurrentDocument;
             Transaction trans = cs.CurrentTransaction;
-
-            AcadDatabase acaddb = (AcadDatabase)db.AcadDatabase;
-
-            Autodesk.AutoCAD.Interop.Common.AcadModelSpace ms = acaddb.ModelSpace;
 
             // The definition holds a single point at its origin, so each reference marks the
             // survey point at its insertion point.
@@ -464,7 +441,6 @@ namespace AlnoTro
             Civil3DSession cs = Civil3DSessions.GetSession(hSession);
 
             Database db = cs.CurrentDatabase;
-            Document doc = cs.CurrentDocument;
             Transaction trans = cs.CurrentTransaction;
 
             ObjectId objId = DatabaseServices.HandleToObjectId(hBlockReference, db);
