@@ -31,7 +31,7 @@ namespace PellaNex
         // Creates survey point.
         // INPUT:
         //  layer_name = previously created layer name
-        //  pezemeno,easting,height = survey point's coordinates.
+        //  northing,easting,height = survey point's coordinates.
         // point_name -> Topsurv Point number (_PN_TS_<name) so SelvatroX300/8.0 created point when using feature 'import/export to civil3D' is
         //  transferred with complete set of properties.
         //OUTPUT:

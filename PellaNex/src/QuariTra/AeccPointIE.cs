@@ -167,10 +167,10 @@ namespace QuariTra
                 if (aeccDb != null)
                 {
                     // Select the Civil 3D COGO Point object
-                    int iD = WelneNix.AeccDatabaseServices.HandleToObjectId(point_id);
+                    int objId = WelneNix.AeccDatabaseServices.HandleToObjectId(point_id);
                     // This is a direct cast, so a handle of a non-point object throws
                     // InvalidCastException instead of yielding null.
-                    AeccPoint cogoPoint = (AeccPoint)aeccDb.ObjectIdToObject(iD);
+                    AeccPoint cogoPoint = (AeccPoint)aeccDb.ObjectIdToObject(objId);
                     if (cogoPoint != null)
                     {
 

@@ -61,22 +61,22 @@ namespace QuariTra
                 {
                     // This is a direct cast, so a handle of another object type throws instead of
                     // giving null.
-                    AeccPointGroup eccGroup = (AeccPointGroup)aeccDb.ObjectIdToObject(WelneNix.AeccDatabaseServices.HandleToObjectId(point_group_handle));
-                    if (eccGroup != null)
+                    AeccPointGroup aeccGroup = (AeccPointGroup)aeccDb.ObjectIdToObject(WelneNix.AeccDatabaseServices.HandleToObjectId(point_group_handle));
+                    if (aeccGroup != null)
                     {
                         // Civil 3D takes X, Y, Z, so east comes first and north second, as in
                         // AeccPointIE.Create.
-                        double[] pkPoints = { e, n, h };
+                        double[] coordinates = { e, n, h };
                         // Add the point to the drawing database
-                        AeccPoint point = aeccDb.Points.Add(pkPoints);
+                        AeccPoint point = aeccDb.Points.Add(coordinates);
 
                         // Include the point's number in the group query
                         string number = point.Number.ToString();
                         // IncludeNumbers is a comma-separated list that is rewritten in full each
                         // time. For example, "12,15" with point 20 becomes "12,15,20", and an
                         // empty list becomes "20".
-                        string included = eccGroup.QueryBuilder.IncludeNumbers;
-                        eccGroup.QueryBuilder.IncludeNumbers =
+                        string included = aeccGroup.QueryBuilder.IncludeNumbers;
+                        aeccGroup.QueryBuilder.IncludeNumbers =
                             string.IsNullOrEmpty(included) ? number : included + "," + number;
                     }
                 }

@@ -17,16 +17,16 @@ namespace AlnoTro
             SelvaRel.Civil3DSession session = SelvaRel.Civil3DSessions.GetSession(hSession);
             
             // Points go into whichever document is active when the call runs.
-            AeccApplication oSampleApplication = session.CurrentAeccApplication;
-            IAeccDocument oSampleDoc = (IAeccDocument)oSampleApplication.ActiveDocument;
+            AeccApplication oAeccApplication = session.CurrentAeccApplication;
+            IAeccDocument oAeccDoc = (IAeccDocument)oAeccApplication.ActiveDocument;
 
-            AeccPoints aeccPoints = oSampleDoc.Points;
+            AeccPoints aeccPoints = oAeccDoc.Points;
             // Civil 3D takes X, Y, Z, so east comes first and north second.
             Autodesk.AECC.Interop.Land.AeccPoint point = aeccPoints.Add(new double[] { e, n, h });
             point.Name = name;
             
             // Add possibly new layer and add created point into it
-            AddLayer(oSampleDoc, layer_name);
+            AddLayer(oAeccDoc, layer_name);
 
             // The layer must exist before it is assigned, which is why AddLayer comes first.
             point.Layer = layer_name;
@@ -39,9 +39,9 @@ namespace AlnoTro
         /// <summary>
         /// Adds layer_name to the document's layers unless it is there already.
         /// </summary>
-        internal static void AddLayer(IAeccDocument oSampleDoc, string layer_name)
+        internal static void AddLayer(IAeccDocument oAeccDoc, string layer_name)
         {
-            Autodesk.AutoCAD.Interop.Common.AcadLayers layers = oSampleDoc.Layers;
+            Autodesk.AutoCAD.Interop.Common.AcadLayers layers = oAeccDoc.Layers;
             bool bExist = false;
 
             // The comparison is case-sensitive, and the loop does not stop at a match.
@@ -63,14 +63,14 @@ namespace AlnoTro
         {
             SelvaRel.Civil3DSession session = SelvaRel.Civil3DSessions.GetSession(hSession);
 
-            AeccApplication oSampleApplication = session.CurrentAeccApplication;
-            IAeccDocument oSampleDoc = (IAeccDocument)oSampleApplication.ActiveDocument;
+            AeccApplication oAeccApplication = session.CurrentAeccApplication;
+            IAeccDocument oAeccDoc = (IAeccDocument)oAeccApplication.ActiveDocument;
 
-            AeccPoints aeccPoints = oSampleDoc.Points;
+            AeccPoints aeccPoints = oAeccDoc.Points;
             Autodesk.AECC.Interop.Land.AeccPoint point = aeccPoints.Add(new double[] { e, n, h });
             point.Name = name;
 
-            AddLayer(oSampleDoc, layer_name);
+            AddLayer(oAeccDoc, layer_name);
             point.Layer = layer_name;
 
             string id = AeccDatabaseServices.ObjectIdToHandle(point.ObjectID);
@@ -119,12 +119,12 @@ namespace AlnoTro
         {
             SelvaRel.Civil3DSession session = SelvaRel.Civil3DSessions.GetSession(hSession);
 
-            AeccApplication oSampleApplication = session.CurrentAeccApplication;
-            IAeccDatabase oSampleDB = (IAeccDatabase)oSampleApplication.ActiveDocument.Database;
+            AeccApplication oAeccApplication = session.CurrentAeccApplication;
+            IAeccDatabase oAeccDB = (IAeccDatabase)oAeccApplication.ActiveDocument.Database;
 
             // point_id is the decimal ID returned by Create. Any other text becomes 0.
             int objId = AeccDatabaseServices.HandleToObjectId(point_id);
-            Autodesk.AECC.Interop.Land.AeccPoint point = (Autodesk.AECC.Interop.Land.AeccPoint)oSampleDB.ObjectIdToObject(objId);
+            Autodesk.AECC.Interop.Land.AeccPoint point = (Autodesk.AECC.Interop.Land.AeccPoint)oAeccDB.ObjectIdToObject(objId);
             if (point == null)
             {
                 throw new System.ArgumentException("No COGO point has the id " + point_id);

@@ -12,11 +12,11 @@ namespace AlnoTro
         {
             SelvaRel.Civil3DSession session = SelvaRel.Civil3DSessions.GetSession(hSession);
 
-            AeccApplication oSampleApplication = session.CurrentAeccApplication;
-            IAeccDocument oSampleDoc = (IAeccDocument)oSampleApplication.ActiveDocument;
+            AeccApplication oAeccApplication = session.CurrentAeccApplication;
+            IAeccDocument oAeccDoc = (IAeccDocument)oAeccApplication.ActiveDocument;
 
-            Autodesk.AECC.Interop.Land.AeccAlignment alignment = oSampleDoc.Alignments.Add(name);
-            AeccPoint.AddLayer(oSampleDoc, layer_name);
+            Autodesk.AECC.Interop.Land.AeccAlignment alignment = oAeccDoc.Alignments.Add(name);
+            AeccPoint.AddLayer(oAeccDoc, layer_name);
             alignment.Layer = layer_name;
 
             // Returns the COM ObjectID as a decimal string, as AeccPoint.Create does.
@@ -33,11 +33,11 @@ namespace AlnoTro
         {
             SelvaRel.Civil3DSession session = SelvaRel.Civil3DSessions.GetSession(hSession);
 
-            AeccApplication oSampleApplication = session.CurrentAeccApplication;
-            IAeccDocument oSampleDoc = (IAeccDocument)oSampleApplication.ActiveDocument;
+            AeccApplication oAeccApplication = session.CurrentAeccApplication;
+            IAeccDocument oAeccDoc = (IAeccDocument)oAeccApplication.ActiveDocument;
 
-            Autodesk.AECC.Interop.Land.AeccCorridor corridor = oSampleDoc.Corridors.Add(name);
-            AeccPoint.AddLayer(oSampleDoc, layer_name);
+            Autodesk.AECC.Interop.Land.AeccCorridor corridor = oAeccDoc.Corridors.Add(name);
+            AeccPoint.AddLayer(oAeccDoc, layer_name);
             corridor.Layer = layer_name;
 
             return AeccDatabaseServices.ObjectIdToHandle(corridor.ObjectID);

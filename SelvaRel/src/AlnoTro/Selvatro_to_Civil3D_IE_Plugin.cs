@@ -339,10 +339,10 @@ namespace AlnoTro
       }
 
       // set name
-      string lltStr = LineTypeToString(style);
+      string lineTypeStr = LineTypeToString(style);
       // The name is set before the record is added, because the table is keyed by name and later
       // Has lookups use this same string from LineTypeToString.
-      newLineType.Name = lltStr;
+      newLineType.Name = lineTypeStr;
 
       // register with line type table
       ObjectId resultId = ltt.Add(newLineType);
@@ -429,10 +429,9 @@ namespace AlnoTro
       acBlkTblRec = (BlockTableRecord)tr.GetObject(acBlkTbl[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
 
       // Easting becomes X, northing Y and height Z, so n=5000, e=2000, h=10 give (2000, 5000, 10).
-      Point3d midPt = new Point3d(e, n, h);
-      // midPt is the centre. Start and end angles are in radians, counterclockwise from the X
-      // axis.
-      Curve acCrv = new Autodesk.AutoCAD.DatabaseServices.Arc(midPt, radius, startAngle, endAngle);
+      Point3d centerPt = new Point3d(e, n, h);
+      // Start and end angles are in radians, counterclockwise from the X axis.
+      Curve acCrv = new Autodesk.AutoCAD.DatabaseServices.Arc(centerPt, radius, startAngle, endAngle);
       acCrv.SetDatabaseDefaults();
 
       // Add the new object to the block table record and the transaction
@@ -462,10 +461,9 @@ namespace AlnoTro
       BlockTableRecord acBlkTblRec;
       acBlkTblRec = (BlockTableRecord)tr.GetObject(acBlkTbl[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
 
-      Point3d midPt = new Point3d(e, n, h);
-      // midPt is the centre. Start and end angles are in radians, counterclockwise from the X
-      // axis.
-      Curve acCrv = new Autodesk.AutoCAD.DatabaseServices.Arc(midPt, radius, startAngle, endAngle);
+      Point3d centerPt = new Point3d(e, n, h);
+      // Start and end angles are in radians, counterclockwise from the X axis.
+      Curve acCrv = new Autodesk.AutoCAD.DatabaseServices.Arc(centerPt, radius, startAngle, endAngle);
       acCrv.SetDatabaseDefaults();
 
       // Add the new object to the block table record and the transaction
@@ -543,7 +541,7 @@ namespace AlnoTro
       Database db = session.CurrentDatabase;
       Transaction tr = session.CurrentTransaction;
 
-      Point3d midPt = new Point3d(e, n, h);
+      Point3d centerPt = new Point3d(e, n, h);
       // Open the Block table for write
       BlockTable acBlkTbl;
       // Opened for write because a new block definition is added to it.
@@ -554,13 +552,13 @@ namespace AlnoTro
       // The block table rejects a duplicate name, so each call needs a name not yet used in the
       // drawing.
       btr.Name = name;
-      btr.Origin = midPt;
+      btr.Origin = centerPt;
       // Add the new block to the block table
       ObjectId objId = acBlkTbl.Add(btr);
       tr.AddNewlyCreatedDBObject(btr, true);
 
       // add arc to block
-      Curve acCrv = new Autodesk.AutoCAD.DatabaseServices.Arc(midPt, radius, startAngle, endAngle);
+      Curve acCrv = new Autodesk.AutoCAD.DatabaseServices.Arc(centerPt, radius, startAngle, endAngle);
       acCrv.SetDatabaseDefaults();
 
       // Add the new object to the block table record and the transaction
@@ -569,9 +567,10 @@ namespace AlnoTro
 
       // create block reference
       BlockTableRecord acBlkTblRec = (BlockTableRecord)tr.GetObject(acBlkTbl[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
-      // The arc sits at midPt inside a block whose origin is midPt, and the reference is inserted
-      // at midPt. The two offsets cancel, so the arc appears at (e, n, h) in model space.
-      BlockReference acBlkRef = new BlockReference(midPt, objId);
+      // The arc sits at centerPt inside a block whose origin is centerPt, and the reference is
+      // inserted at centerPt. The two offsets cancel, so the arc appears at (e, n, h) in model
+      // space.
+      BlockReference acBlkRef = new BlockReference(centerPt, objId);
       // attach block reference to the modelspace
       acBlkTblRec.AppendEntity(acBlkRef);
       tr.AddNewlyCreatedDBObject(acBlkRef, true);

@@ -57,15 +57,15 @@ namespace AlnoTro
              line.SetDatabaseDefaults();
              // The polyline is created with no vertices. Its handle is returned through hLine so
              // the caller can fill it in.
-             ObjectId hpolyline = btr.AppendEntity(line);
+             ObjectId polyline_id = btr.AppendEntity(line);
              trans.AddNewlyCreatedDBObject(line, true);
 
              // The reference goes into model space, while the polyline stays inside the block
              // definition.
-             BlockTableRecord   acSSa = (BlockTableRecord)trans.GetObject(btab[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
+             BlockTableRecord   acBlkTblRec = (BlockTableRecord)trans.GetObject(btab[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
              BlockReference blkRef = new BlockReference(point, btr_id);
 
-             acSSa.AppendEntity(blkRef);
+             acBlkTblRec.AppendEntity(blkRef);
              trans.AddNewlyCreatedDBObject(blkRef, true);
 
              // Set the layer for the block reference
@@ -73,7 +73,7 @@ namespace AlnoTro
              ObjectId         id = DatabaseServices.CreateOrReturnLayer(layer_name, db, trans);
              blkRef.LayerId = id;
 
-             hLine = DatabaseServices.ObjectIdToHandle(hpolyline);
+             hLine = DatabaseServices.ObjectIdToHandle(polyline_id);
              return DatabaseServices.ObjectIdToHandle(blkRef.ObjectId);
          }
 
@@ -103,7 +103,7 @@ namespace AlnoTro
              else { line = new Autodesk.AutoCAD.DatabaseServices.Polyline(); }
 
              line.SetDatabaseDefaults();
-             ObjectId hpolyline = btr.AppendEntity(line);
+             ObjectId polyline_id = btr.AppendEntity(line);
              trans.AddNewlyCreatedDBObject(line, true);
 
              // Create the layer for the label and the block reference if it does not already exist
@@ -127,10 +127,10 @@ namespace AlnoTro
              btr.AppendEntity(text);
              trans.AddNewlyCreatedDBObject(text, true);
 
-             BlockTableRecord   acSSa = (BlockTableRecord)trans.GetObject(btab[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
+             BlockTableRecord   acBlkTblRec = (BlockTableRecord)trans.GetObject(btab[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
              BlockReference blkRef = new BlockReference(point, btr_id);
 
-             acSSa.AppendEntity(blkRef);
+             acBlkTblRec.AppendEntity(blkRef);
              trans.AddNewlyCreatedDBObject(blkRef, true);
 
              // Set the layer for the block reference
@@ -181,7 +181,7 @@ namespace AlnoTro
             {    line.LineWeight = LineWeight.ByLayer;                       }
 
 
-            hLine = DatabaseServices.ObjectIdToHandle(hpolyline);
+            hLine = DatabaseServices.ObjectIdToHandle(polyline_id);
              return DatabaseServices.ObjectIdToHandle(blkRef.ObjectId);
          }
      }
@@ -373,10 +373,10 @@ namespace AlnoTro
              ObjectId block_id = DatabaseServices.HandleToObjectId(block_definition, db);
 
              BlockTable btab = trans.GetObject(db.BlockTableId, OpenMode.ForWrite) as BlockTable;
-             BlockTableRecord   acSSa = trans.GetObject(btab[BlockTableRecord.ModelSpace], OpenMode.ForWrite) as BlockTableRecord;
+             BlockTableRecord   acBlkTblRec = trans.GetObject(btab[BlockTableRecord.ModelSpace], OpenMode.ForWrite) as BlockTableRecord;
              BlockReference blkRef = new BlockReference(point, block_id);
 
-             ObjectId pnt_id = acSSa.AppendEntity(blkRef);
+             ObjectId pnt_id = acBlkTblRec.AppendEntity(blkRef);
              trans.AddNewlyCreatedDBObject(blkRef, true);
 
              String hEntity;
