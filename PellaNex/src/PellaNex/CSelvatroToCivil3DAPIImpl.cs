@@ -197,14 +197,7 @@ namespace PellaNex
     /// </summary>
     public string TopsurvPolylineBlock_Create(int hSession, string name, string layer_name, double n, double e, double h, int color, int style, int width, bool use3d, out string hLine)
     {
-      string hLineTemp = string.Empty;
-      string hBlockRef = CSelvatroCivil3DExportWrapper.TopsurvPolylineBlock_Create(hSession, name, layer_name, n, e, h, color, style, width, use3d, out hLineTemp);
-
-      // hLine gets whatever value the wrapper set. string.Empty is only the local's starting value
-      // and is always overwritten.
-      hLine = hLineTemp;
-       
-      return hBlockRef;
+      return CSelvatroCivil3DExportWrapper.TopsurvPolylineBlock_Create(hSession, name, layer_name, n, e, h, color, style, width, use3d, out hLine);
     }
 
     /// <summary>
@@ -212,13 +205,8 @@ namespace PellaNex
     /// </summary>
     public string TopsurvArcBlock_Create(int hSession, string name, string layer_name, double n, double e, double h, double radius, double startAngle, double endAngle, int color, int style, int width, out string hLine)
     {
-      string hLineTemp = string.Empty;
-      string hBlockRef = CSelvatroCivil3DExportWrapper.TopsurvArcBlock_Create(hSession, name, layer_name, n, e, h, radius, startAngle, 
-        endAngle, color, style, width, out hLineTemp);
-
-      hLine = hLineTemp;
-       
-      return hBlockRef;
+      return CSelvatroCivil3DExportWrapper.TopsurvArcBlock_Create(hSession, name, layer_name, n, e, h, radius, startAngle, 
+        endAngle, color, style, width, out hLine);
     }
 
     public string Layer_Create(int hSession, string name)
