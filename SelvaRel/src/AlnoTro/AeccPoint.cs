@@ -61,19 +61,7 @@ namespace AlnoTro
 
         public static string Create(int hSession, string name, string layer_name, double n, double e, double h, int color, int style)
         {
-            SelvaRel.Civil3DSession session = SelvaRel.Civil3DSessions.GetSession(hSession);
-
-            AeccApplication oAeccApplication = session.CurrentAeccApplication;
-            IAeccDocument oAeccDoc = (IAeccDocument)oAeccApplication.ActiveDocument;
-
-            AeccPoints aeccPoints = oAeccDoc.Points;
-            Autodesk.AECC.Interop.Land.AeccPoint point = aeccPoints.Add(new double[] { e, n, h });
-            point.Name = name;
-
-            AddLayer(oAeccDoc, layer_name);
-            point.Layer = layer_name;
-
-            string id = AeccDatabaseServices.ObjectIdToHandle(point.ObjectID);
+            string id = Create(hSession, name, layer_name, n, e, h);
             SetColor(hSession, id, color);
             SetStyle(hSession, id, style);
             return id;
